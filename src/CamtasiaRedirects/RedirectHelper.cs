@@ -1,0 +1,29 @@
+using System.Globalization;
+using NeverTranslateNS;
+
+namespace CamtasiaRedirects
+{
+    public static class RedirectHelper
+    {
+        /// <summary>
+        /// The three-letter Windows language name comes from the current culture, so the redirect
+        /// language follows the user's regional settings at run time.
+        /// </summary>
+        static string GetThreeLetterProductLanguage()
+        {
+            return CultureInfo.CurrentCulture.ThreeLetterWindowsLanguageName;
+        }
+
+        public static string FormRedirectUri(string target)
+        {
+            string lang = RedirectHelper.GetThreeLetterProductLanguage();
+
+            // The target is inserted as given, without URL escaping, so callers must pass a
+            // query-safe value.
+            var url = NeverTranslateClass.NeverTranslate(
+                $"https://www.redirects.example/redirect.asp?target={target}&product=camtasiastudio&ver=20.0.12&lang={lang}&os=win"
+            );
+            return url;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using Bam.Wpf;
+
+namespace CamtasiaBA
+{
+    /// <summary>
+    /// Interaction logic for UninstallUserControl.xaml
+    /// </summary>
+    public partial class UninstallUserControl : UserControl
+    {
+        #region CONSTRUCTOR
+        /// <summary>
+        /// The keep and delete data choices and the navigation buttons are defined in markup only.
+        /// </summary>
+        public UninstallUserControl()
+        {
+            this.InitializeComponent();
+        }
+
+        #endregion
+    }
+}
