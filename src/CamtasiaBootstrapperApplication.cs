@@ -499,7 +499,7 @@ namespace CamtasiaBA
                         // An Install action while the product is present lands in the "Uninstall"
                         // state (set in OnDetectPackageComplete), so the UI offers change and
                         // proceed instead of uninstall.
-                        _window.ViewModel.CurrentInstallState = (this.Command.Action == LaunchAction.Uninstall ? InstallState.Uninstall : InstallState.ChangeAndProceed);
+                        _window.ViewModel.CurrentInstallState = (this.Command.Action == LaunchAction.Uninstall ? InstallState.Uninstall : InstallState.Change);
                     }));
                 }
                 else
@@ -628,9 +628,9 @@ namespace CamtasiaBA
                     FilesInUseWindow window = new FilesInUseWindow(this, args.Files);
                     if (window.ShowDialog() == true)
                     {
-                        // Retry maps to Ok and the other option maps to Ignore. Closing the dialog
-                        // in any other way cancels.
-                        args.Result = window.FilesInUseOptionSelected == FilesInUseOption.Retry ? Result.Ok : Result.Ignore;
+                        // Closing the applications automatically maps to Ok and the other option maps
+                        // to Ignore. Closing the dialog in any other way cancels.
+                        args.Result = window.FilesInUseOptionSelected == FilesInUseOption.AutoClose ? Result.Ok : Result.Ignore;
                     }
                     else
                     {
@@ -848,7 +848,7 @@ namespace CamtasiaBA
         public bool CheckCamtasiaRunning()
         {
             _window.ViewModel.CSIsRunningVM.BlockingApplications = CamtasiaRunningHelper.DetectCamtasia();
-            if (_window.ViewModel.CSIsRunningVM.BlockingApplications != BlockingApplicationsState.Clear)
+            if (_window.ViewModel.CSIsRunningVM.BlockingApplications != RunningApplication.None)
             {
                 _window.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate ()
                 {
@@ -856,7 +856,7 @@ namespace CamtasiaBA
                 }));
             }
 
-            return _window.ViewModel.CSIsRunningVM.BlockingApplications != BlockingApplicationsState.Clear;
+            return _window.ViewModel.CSIsRunningVM.BlockingApplications != RunningApplication.None;
         }
 
         public void Exit(int exitCode)
@@ -1079,7 +1079,7 @@ namespace CamtasiaBA
             // writes made through the view model there.
             _window.Dispatcher.Invoke(DispatcherPriority.Background, new ThreadStart(delegate ()
             {
-                bBlocking = _window.ViewModel.CSIsRunningVM.BlockingApplications != BlockingApplicationsState.Clear;
+                bBlocking = _window.ViewModel.CSIsRunningVM.BlockingApplications != RunningApplication.None;
             }));
             if (bBlocking)
             {

@@ -1,4 +1,7 @@
+using System.Diagnostics;
 using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Navigation;
 
 namespace CamtasiaBA
 {
@@ -14,6 +17,10 @@ namespace CamtasiaBA
         public ErrorMessageUserControl()
         {
             this.InitializeComponent();
+
+            // Links in the error message, such as the help page of a failed .NET install, open in
+            // the default browser.
+            this.ErrorMessageTextBlock.AddHandler(Hyperlink.RequestNavigateEvent, new RequestNavigateEventHandler((sender, e) => Process.Start(e.Uri.ToString())));
         }
 
         #endregion

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 
@@ -18,8 +20,8 @@ namespace CamtasiaBA
     public partial class InstallerMainWindow : Window
     {
         /// <summary>
-        /// Engine handle; also holds the shared "SOLVOFEN_BOOTSTRAPPER_INTERNAL_STATE" string that
-        /// decides which progress, finished and retry path is taken.
+        /// Engine handle; also holds the shared TSC_BOOTSTRAPPER_INTERNAL_STATE string that decides
+        /// which progress, finished and retry path is taken.
         /// </summary>
         private CamtasiaBootstrapperApplication Bootstrapper;
 
@@ -57,18 +59,50 @@ namespace CamtasiaBA
             ViewModel.CSIsRunningVM.BlockingApplications = CamtasiaRunningHelper.DetectCamtasia();
             // Starts every run in the "Install" state; later steps may overwrite it with Modify,
             // Repair, Uninstall or Cancel.
-            Bootstrapper.SetString("SOLVOFEN_BOOTSTRAPPER_INTERNAL_STATE", "Install");
+            Bootstrapper.SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, "Install");
 
             // The progress panel's cancel goes through the same confirmation dialog as the close
             // button.
             ProgressPanel.SetCancelSetupHandler((_sender, _e) => ShowCancelWindow());
+
+            ViewModel.PropertyChanged += ViewModel_PropertyChanged;
+        }
+
+        private static readonly Dictionary<InstallState, string> _panelVisualStates = new Dictionary<InstallState, string>
+        {
+            { InstallState.Install, "MainPage_InstallVisible" },
+            { InstallState.Options, "MainPage_OptionsVisible" },
+            { InstallState.Uninstall, "MainPage_UninstallVisible" },
+            { InstallState.Modify, "MainPage_ModifyVisible" },
+            { InstallState.Change, "MainPage_ChangeVisible" },
+            { InstallState.Progress, "MainPage_ProgressVisible" },
+            { InstallState.CSIsRunning, "MainPage_CamtasiaIsRunningVisible" },
+            { InstallState.ErrorMessage, "MainPage_ErrorVisible" },
+            { InstallState.Finished, "MainPage_FinishedVisible" }
+        };
+
+        /// <summary>
+        /// Shows the panel of the current install state, and the marketing animation, through the
+        /// visual states of MainGrid.
+        /// </summary>
+        private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            string panelState;
+            if (e.PropertyName == "CurrentInstallState" && _panelVisualStates.TryGetValue(ViewModel.CurrentInstallState, out panelState))
+            {
+                VisualStateManager.GoToElementState(MainGrid, panelState, true);
+            }
+            else if (e.PropertyName == "ShowMarketingAnimation")
+            {
+                VisualStateManager.GoToElementState(MainGrid, ViewModel.ShowMarketingAnimation ? "MarketingAnimation_Visible" : "MarketingAnimation_NotVisible", true);
+            }
         }
 
         public void SetupProgressPanelState()
         {
             // An unknown or empty state falls through to the Install branch, so the marketing
             // animation also starts then.
-            switch (Bootstrapper.GetString("SOLVOFEN_BOOTSTRAPPER_INTERNAL_STATE"))
+            switch (Bootstrapper.GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE))
             {
                 case "Install":
                 default:
@@ -93,7 +127,7 @@ namespace CamtasiaBA
         public void SetupFinishedPanelState()
         {
             // Same mapping as the progress panel; unknown values are treated as Install.
-            switch (Bootstrapper.GetString("SOLVOFEN_BOOTSTRAPPER_INTERNAL_STATE"))
+            switch (Bootstrapper.GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE))
             {
                 case "Install":
                 default:
@@ -130,7 +164,7 @@ namespace CamtasiaBA
             // a running copy or after an error, otherwise ask first.
             if (ViewModel.CurrentInstallState == InstallState.Finished)
                 ViewModel.FinishedVM.Finish();
-            else if (ViewModel.CSIsRunningVM.BlockingApplications != Applications.None || HasError)
+            else if (ViewModel.CSIsRunningVM.BlockingApplications != RunningApplication.None || HasError)
                 Close();
             else
                 ShowCancelWindow();
@@ -147,13 +181,13 @@ namespace CamtasiaBA
             // and the blocking panel stays.
             ViewModel.CSIsRunningVM.BlockingApplications = CamtasiaRunningHelper.DetectCamtasia();
 
-            if (ViewModel.CSIsRunningVM.BlockingApplications == Applications.None)
+            if (ViewModel.CSIsRunningVM.BlockingApplications == RunningApplication.None)
             {
                 // Retry - Recheck things.
-                var solvofenState = Bootstrapper.GetString("SOLVOFEN_BOOTSTRAPPER_INTERNAL_STATE");
+                var internalState = Bootstrapper.GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE);
                 // Only "Install" and "Uninstall" are handled; any other state leaves the current
                 // panel as it is.
-                switch (solvofenState)
+                switch (internalState)
                 {
                     //If it's the first time around, back we go to the Install panel
                     case "Install":
@@ -167,7 +201,7 @@ namespace CamtasiaBA
                         if (Bootstrapper.Command.Action == LaunchAction.Uninstall)
                         {
                             // Do uninstall.
-                            Bootstrapper.SetString("SOLVOFEN_BOOTSTRAPPER_INTERNAL_STATE", "Uninstall");
+                            Bootstrapper.SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, "Uninstall");
                             ViewModel.CurrentInstallState = InstallState.Uninstall;
                         }
                         break;
@@ -196,7 +230,7 @@ namespace CamtasiaBA
                     // the engine from now on.
                     this.IsCancelling = true;
                     this.ViewModel.ProgressVM.ProgressState = ProgressState.Cancel;
-                    this.Bootstrapper.SetString("SOLVOFEN_BOOTSTRAPPER_INTERNAL_STATE", "Cancel");
+                    this.Bootstrapper.SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, "Cancel");
                     cancelWindow.DialogResult = true;
                     cancelWindow.Close();
                     cancelWindow = null;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media.Effects;
 
 using NeverTranslateNS;
-using Bam.Wpf;
 
 namespace CamtasiaBA
 {

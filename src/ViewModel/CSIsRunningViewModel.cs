@@ -19,7 +19,12 @@ namespace CamtasiaBA.ViewModel
         public RunningApplication BlockingApplications
         {
             get { return _eBlockingApplications; }
-            set { SetProperty(ref _eBlockingApplications, value, () => BlockingApplications); }
+            set
+            {
+                SetProperty(ref _eBlockingApplications, value, () => BlockingApplications);
+                // CSRunningText is derived, so it must be raised together with the flags.
+                OnPropertyChanged(() => CSRunningText);
+            }
         }
 
         public string CSRunningText

@@ -7,7 +7,6 @@ using CamtasiaBA.Localization;
 using WPFCommonViewModel.Command;
 using CamtasiaBA.Interfaces;
 using CamtasiaBA.Properties;
-using NeverTranslateWPF;
 using NeverTranslateNS;
 
 namespace CamtasiaBA.ViewModel

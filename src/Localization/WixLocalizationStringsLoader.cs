@@ -1,0 +1,36 @@
+using System.Globalization;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace CamtasiaBA.Localization
+{
+    /// <summary>
+    /// Reads the bundle's .wxl file for a culture from the folder of this assembly: Bundle.de-DE.wxl,
+    /// else the parent culture's Bundle.de.wxl, else the neutral Bundle.wxl.
+    /// </summary>
+    public class WixLocalizationStringsLoader : IWixLocalizationStringsLoader
+    {
+        public WixLocalization Load(CultureInfo culture)
+        {
+            string folder = Path.GetDirectoryName(typeof(WixLocalizationStringsLoader).Assembly.Location);
+
+            for (CultureInfo current = culture; ; current = current.Parent)
+            {
+                string fileName = string.IsNullOrEmpty(current.Name) ? "Bundle.wxl" : "Bundle." + current.Name + ".wxl";
+                string path = Path.Combine(folder, fileName);
+                if (File.Exists(path))
+                {
+                    using (FileStream stream = File.OpenRead(path))
+                    {
+                        return (WixLocalization)new XmlSerializer(typeof(WixLocalization)).Deserialize(stream);
+                    }
+                }
+
+                if (string.IsNullOrEmpty(current.Name))
+                {
+                    return null;
+                }
+            }
+        }
+    }
+}
