@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Xml.Serialization;
 using CamtasiaBA.DataTypes;
@@ -6,7 +7,7 @@ namespace CamtasiaBA.Helpers
 {
     /// <summary>
     /// Reads BootstrapperApplicationData.xml, which the Burn engine writes into the folder of this
-    /// assembly. A missing or malformed file throws.
+    /// assembly, the application base of the host's domain. A missing or malformed file throws.
     /// </summary>
     public static class BootstrapperApplicationDataLoader
     {
@@ -14,8 +15,7 @@ namespace CamtasiaBA.Helpers
 
         public static BootstrapperApplicationData Load()
         {
-            string folder = Path.GetDirectoryName(typeof(BootstrapperApplicationDataLoader).Assembly.Location);
-            using (FileStream stream = File.OpenRead(Path.Combine(folder, FileName)))
+            using (FileStream stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FileName)))
             {
                 return (BootstrapperApplicationData)new XmlSerializer(typeof(BootstrapperApplicationData)).Deserialize(stream);
             }

@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
@@ -12,12 +13,10 @@ namespace CamtasiaBA.Localization
     {
         public WixLocalization Load(CultureInfo culture)
         {
-            string folder = Path.GetDirectoryName(typeof(WixLocalizationStringsLoader).Assembly.Location);
-
             for (CultureInfo current = culture; ; current = current.Parent)
             {
                 string fileName = string.IsNullOrEmpty(current.Name) ? "Bundle.wxl" : "Bundle." + current.Name + ".wxl";
-                string path = Path.Combine(folder, fileName);
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
                 if (File.Exists(path))
                 {
                     using (FileStream stream = File.OpenRead(path))
