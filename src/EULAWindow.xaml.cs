@@ -5,7 +5,6 @@ using System.Windows.Navigation;
 using System.Diagnostics;
 using System.IO;
 
-
 namespace CamtasiaBA
 {
     /// <summary>
