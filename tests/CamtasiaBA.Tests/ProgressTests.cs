@@ -34,10 +34,11 @@ namespace CamtasiaBA.Tests
                 Tuple.Create(ProgressState.Cancel, Resources.ProgressDialog_TextBox_AttemptingToCancel),
                 Tuple.Create(ProgressState.Prepare, Resources.ProgressDialog_TextBox_PreparingInstallation),
             };
+            string raised = null;
+            progress.PropertyChanged += (s, e) => raised = e.PropertyName == "ProgressText" ? e.PropertyName : raised;
             foreach (var phase in expected)
             {
-                string raised = null;
-                progress.PropertyChanged += (s, e) => raised = e.PropertyName == "ProgressText" ? e.PropertyName : raised;
+                raised = null;
                 progress.ProgressState = phase.Item1;
 
                 Assert.Equal(phase.Item2, progress.ProgressText);
