@@ -91,8 +91,14 @@ namespace CamtasiaBA
                 MessageBox.Show(ex.ToString());
             }
 
-            // If loading the application data failed above, this line throws before the mutex try
-            // block, because the data is still null.
+            // Without the application data there is no product code and nothing to install, so
+            // setup ends with a failure.
+            if (_bootstrapperApplicationData == null)
+            {
+                this.Engine.Quit((int)ErrorCode.ERROR_INSTALL_FAILURE);
+                return;
+            }
+
             string mutexName = NeverTranslateClass.NeverTranslate(@"Global\" + _bootstrapperApplicationData.GetMSIProductCode());
             bool mutexCreated = false;
             
@@ -560,9 +566,10 @@ namespace CamtasiaBA
             System.Windows.Forms.MessageBoxButtons msgBoxButtonsType = errorMessageRetriever.GetMessageBoxButtonsForUIHint(args.UIHint);
             String message = errorMessageRetriever.GetErrorMessageForErrorCode(args.ErrorCode, args.Data);
             // Errors that want a choice, such as retry or cancel, block the engine thread on a
-            // synchronous modal box until the user answers. Errors with only OK switch to the
-            // error panel asynchronously.
-            if (msgBoxButtonsType != System.Windows.Forms.MessageBoxButtons.OK)
+            // synchronous modal box until the user answers; a quiet run keeps the engine's
+            // recommended result instead. Errors with only OK switch to the error panel
+            // asynchronously.
+            if (msgBoxButtonsType != System.Windows.Forms.MessageBoxButtons.OK && !_isQuietInstall)
             {
                 System.Windows.Forms.DialogResult result = System.Windows.Forms.DialogResult.None;
                 
@@ -650,7 +657,7 @@ namespace CamtasiaBA
 
         protected override void OnPlanComplete(PlanCompleteEventArgs args)
         {
-            // Apply starts only after planning succeeds. A failed plan quits with exit code 0.
+            // Apply starts only after planning succeeds. A failed plan quits with its status.
             if (args.Status >= 0)
             {
                 this._window.IsWorking = true;
@@ -658,7 +665,7 @@ namespace CamtasiaBA
             }
             else
             {
-                this.Engine.Quit(0);
+                this.Engine.Quit(args.Status);
             }
 
             base.OnPlanComplete(args);
@@ -1130,11 +1137,10 @@ namespace CamtasiaBA
                 {
                     svars[cmdArg.Key] = cmdArg.Value;
                 }
-                else if (nvars.Contains(cmdArg.Key))
+                else if (nvars.Contains(cmdArg.Key) && Int64.TryParse(cmdArg.Value, out Int64 numericValue))
                 {
-                    // Convert.ToInt64 throws on text that is not numeric, and Run catches it,
-                    // which stops the remaining arguments from being applied.
-                    nvars[cmdArg.Key] = Convert.ToInt64(cmdArg.Value);
+                    // Text that is not numeric is logged and ignored like an unknown argument.
+                    nvars[cmdArg.Key] = numericValue;
                 }
                 else
                 {
