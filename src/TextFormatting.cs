@@ -79,7 +79,7 @@ namespace CamtasiaBA
             ObservableCollection<Inline> inlines = GetInlines(textBlock);
             IEnumerable<string> regexMatches = Regex.Matches(formatted, NeverTranslateClass.NeverTranslate(@"\{\d+\}")).Cast<Match>().Select(match => match.Value);
             // Text with no tokens splits into a single run holding all of it.
-            string[] splitText = formatted.Split(regexMatches.ToArray(), StringSplitOptions.None);
+            string[] splitText = regexMatches.Any() ? formatted.Split(regexMatches.ToArray(), StringSplitOptions.None) : new[] { formatted };
             IEnumerable<Run> runs = splitText.Select(item => new Run(item));
 
             // Rebuilt from scratch whenever either property changes, so both must be set for
@@ -90,7 +90,7 @@ namespace CamtasiaBA
             {
                 textBlock.Inlines.Add(run);
                 // Surplus tokens leave no inline; surplus inlines are dropped.
-                if (inlines.Count > i)
+                if (inlines.Count > i && i < splitText.Length - 1)
                 {
                     textBlock.Inlines.Add(inlines[i++]);
                 }

@@ -168,16 +168,15 @@ namespace CamtasiaBA.AttachedBehaviors
             ICollection<Inline> inlineCollection )
         {
             var hlinkRun = new Run( hlinkText );
-            // Without both a target and text, the text is added as a plain run; a null text gives
-            // an empty run.
-            if( string.IsNullOrEmpty( hlink ) || string.IsNullOrEmpty( hlinkText ) )
+            // Without both a target and text, or with a target that is not an absolute URI, the
+            // text is added as a plain run; a null text gives an empty run.
+            Uri uri;
+            if( string.IsNullOrEmpty( hlink ) || string.IsNullOrEmpty( hlinkText ) || !Uri.TryCreate( hlink, UriKind.Absolute, out uri ) )
             {
                 inlineCollection.Add( hlinkRun );
                 return;
             }
 
-            // A target that is not an absolute URI throws here.
-            var uri = new Uri( hlink );
             Hyperlink hlinkRunHyperlink =
                 new Hyperlink( hlinkRun ) { NavigateUri = uri, Command = command, CommandParameter = hlink };
             inlineCollection.Add( hlinkRunHyperlink );
