@@ -25,12 +25,14 @@ namespace CamtasiaBA
     {
         public void Launch(string processPath)
         {
-            System.Diagnostics.Process process = new System.Diagnostics.Process();
-            process.StartInfo.FileName = processPath;
-            // With shell execute off, the path must name an executable; documents and URLs are not
-            // opened by association.
-            process.StartInfo.UseShellExecute = false;
-            process.Start();
+            using (System.Diagnostics.Process process = new System.Diagnostics.Process())
+            {
+                process.StartInfo.FileName = processPath;
+                // With shell execute off, the path must name an executable; documents and URLs are
+                // not opened by association.
+                process.StartInfo.UseShellExecute = false;
+                process.Start();
+            }
         }
     }
 }

@@ -6,12 +6,12 @@ namespace CamtasiaRedirects
     public static class RedirectHelper
     {
         /// <summary>
-        /// The three-letter Windows language name comes from the current culture, so the redirect
-        /// language follows the user's regional settings at run time.
+        /// The three-letter Windows language name comes from the current UI culture, so the
+        /// redirect language follows the language setup displays.
         /// </summary>
         static string GetThreeLetterProductLanguage()
         {
-            return CultureInfo.CurrentCulture.ThreeLetterWindowsLanguageName;
+            return CultureInfo.CurrentUICulture.ThreeLetterWindowsLanguageName;
         }
 
         public static string FormRedirectUri(string target)
