@@ -5,12 +5,12 @@ namespace CamtasiaBA.Interfaces
         /// <summary>
         /// Reads a named installer string variable.
         /// </summary>
-        string GetString( string tscFeaturePowerPointAddIn );
+        string GetString( string stringName );
 
         /// <summary>
         /// Writes a named installer string variable.
         /// </summary>
-        void SetString( string tscBootstrapperInternalState, string state );
+        void SetString( string stringName, string value );
 
         void Repair();
 
@@ -24,7 +24,7 @@ namespace CamtasiaBA.Interfaces
 
         bool CheckCamtasiaRunning();
 
-        void Exit( int i );
+        void Exit( int exitCode );
 
         string DesiredProgramFilesPath();
 
