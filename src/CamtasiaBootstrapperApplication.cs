@@ -226,7 +226,7 @@ namespace CamtasiaBA
         protected override void OnExecutePackageBegin(ExecutePackageBeginEventArgs args)
         {
             // If the bundle is being installed, update the progress bar's message as the MSI begins
-            if (GetBootstrapperInternalState().Equals("Install", StringComparison.Ordinal))
+            if (GetBootstrapperInternalState().Equals(Constants.InternalState_Install, StringComparison.Ordinal))
             {
                 _window.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate()
                 {
@@ -248,7 +248,7 @@ namespace CamtasiaBA
         protected override void OnExecutePackageComplete(ExecutePackageCompleteEventArgs args)
         {
             String state = GetBootstrapperInternalState();
-            if (state.Equals("Install", StringComparison.Ordinal) || state.Equals("Modify", StringComparison.Ordinal) || state.Equals("Repair", StringComparison.Ordinal))
+            if (state.Equals(Constants.InternalState_Install, StringComparison.Ordinal) || state.Equals(Constants.InternalState_Modify, StringComparison.Ordinal) || state.Equals(Constants.InternalState_Repair, StringComparison.Ordinal))
             {
                 if (args.PackageId.Equals("NetFx472Redist", StringComparison.Ordinal))
                 {
@@ -317,7 +317,7 @@ namespace CamtasiaBA
                 {
                     _window.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate ()
                     {
-                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", "Cancel");
+                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Cancel);
 
                         _window.CloseCancelWindow();
                         _window.ViewModel.CurrentInstallState = InstallState.Finished;
@@ -427,24 +427,24 @@ namespace CamtasiaBA
                 switch (this.Command.Action)
                 {
                     case LaunchAction.Modify:
-                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", "Modify");
+                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Modify);
                         break;
 
                     case LaunchAction.Repair:
-                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", "Repair");
+                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Repair);
                         break;
 
                     // Install and Uninstall both map to "Uninstall" here. OnDetectComplete then
                     // splits them again on Command.Action.
                     case LaunchAction.Uninstall:
                     case LaunchAction.Install:
-                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", "Uninstall");
+                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Uninstall);
                         break;
                 }
             }
             else
             {
-                SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", "Install");
+                SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Install);
             }
         }
 
@@ -452,7 +452,7 @@ namespace CamtasiaBA
         {
             // Command line feature switches are copied only on a first install, so a modify or
             // repair keeps the feature state detected from the installed product.
-            if (string.CompareOrdinal(GetBootstrapperInternalState(), "Install") == 0)
+            if (string.CompareOrdinal(GetBootstrapperInternalState(), Constants.InternalState_Install) == 0)
             {
                 PropagateCommandLineFeatureSwitchesToFeatureProperties();
             }
@@ -482,7 +482,7 @@ namespace CamtasiaBA
             if (!blockingProcessesAreActive) return;
 
             // No reason to block the detection thread while waiting for the user to express the desired state.
-            if (string.CompareOrdinal(GetBootstrapperInternalState(), "Install") == 0)
+            if (string.CompareOrdinal(GetBootstrapperInternalState(), Constants.InternalState_Install) == 0)
             {
                 if (!_isQuietInstall)
                 {
@@ -496,7 +496,7 @@ namespace CamtasiaBA
                     Install();
                 }
             }
-            else if (string.CompareOrdinal(GetBootstrapperInternalState(), "Uninstall") == 0)
+            else if (string.CompareOrdinal(GetBootstrapperInternalState(), Constants.InternalState_Uninstall) == 0)
             {
                 if (!_isQuietInstall)
                 {
@@ -522,7 +522,7 @@ namespace CamtasiaBA
                     }
                 }
             }
-            else if (string.CompareOrdinal(GetBootstrapperInternalState(), "Modify") == 0)
+            else if (string.CompareOrdinal(GetBootstrapperInternalState(), Constants.InternalState_Modify) == 0)
             {
                 if (!_isQuietInstall)
                 {
@@ -536,7 +536,7 @@ namespace CamtasiaBA
                     Modify();
                 }
             }
-            else if (string.CompareOrdinal(GetBootstrapperInternalState(), "Repair") == 0)
+            else if (string.CompareOrdinal(GetBootstrapperInternalState(), Constants.InternalState_Repair) == 0)
             {
                 if (!_isQuietInstall)
                 {
@@ -677,7 +677,7 @@ namespace CamtasiaBA
             {
                 // On install or modify every product feature is forced to local, except the add-in
                 // when TSC_FEATURE_POWER_POINT_ADD_IN is "0".
-                if (string.Compare(GetString("TSC_BOOTSTRAPPER_INTERNAL_STATE"), "Install") == 0 || string.Compare(GetString("TSC_BOOTSTRAPPER_INTERNAL_STATE"), "Modify") == 0)
+                if (string.Compare(GetString("TSC_BOOTSTRAPPER_INTERNAL_STATE"), Constants.InternalState_Install) == 0 || string.Compare(GetString("TSC_BOOTSTRAPPER_INTERNAL_STATE"), Constants.InternalState_Modify) == 0)
                 {
                     args.State = FeatureState.Local;
                     if (args.FeatureId == "Options_PPAddin" && string.Compare(GetString("TSC_FEATURE_POWER_POINT_ADD_IN"), NeverTranslateClass.NeverTranslate("0")) == 0)
@@ -710,7 +710,7 @@ namespace CamtasiaBA
 
         protected override void OnCacheAcquireBegin(CacheAcquireBeginEventArgs args)
         {
-            if (GetBootstrapperInternalState().Equals("Install", StringComparison.Ordinal))
+            if (GetBootstrapperInternalState().Equals(Constants.InternalState_Install, StringComparison.Ordinal))
             {
                 _window.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate ()
                 {

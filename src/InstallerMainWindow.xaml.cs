@@ -59,7 +59,7 @@ namespace CamtasiaBA
             ViewModel.CSIsRunningVM.BlockingApplications = CamtasiaRunningHelper.DetectCamtasia();
             // Starts every run in the "Install" state; later steps may overwrite it with Modify,
             // Repair, Uninstall or Cancel.
-            Bootstrapper.SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, "Install");
+            Bootstrapper.SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, Constants.InternalState_Install);
 
             // The progress panel's cancel goes through the same confirmation dialog as the close
             // button.
@@ -104,21 +104,21 @@ namespace CamtasiaBA
             // animation also starts then.
             switch (Bootstrapper.GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE))
             {
-                case "Install":
+                case Constants.InternalState_Install:
                 default:
                     ViewModel.ProgressVM.ProgressState = ProgressState.Prepare;
                     ViewModel.MarketingAnimationVM.StartAnimation = true;
                     break;
-                case "Modify":
+                case Constants.InternalState_Modify:
                     ViewModel.ProgressVM.ProgressState = ProgressState.Modify;
                     break;
-                case "Repair":
+                case Constants.InternalState_Repair:
                     ViewModel.ProgressVM.ProgressState = ProgressState.Repair;
                     break;
-                case "Uninstall":
+                case Constants.InternalState_Uninstall:
                     ViewModel.ProgressVM.ProgressState = ProgressState.Uninstall;
                     break;
-                case "Cancel":
+                case Constants.InternalState_Cancel:
                     ViewModel.ProgressVM.ProgressState = ProgressState.Cancel;
                     break;
             }
@@ -129,21 +129,21 @@ namespace CamtasiaBA
             // Same mapping as the progress panel; unknown values are treated as Install.
             switch (Bootstrapper.GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE))
             {
-                case "Install":
+                case Constants.InternalState_Install:
                 default:
                     ViewModel.FinishedVM.FinishState = FinishState.Install;
                     ViewModel.MarketingAnimationVM.StartAnimation = true;
                     break;
-                case "Modify":
+                case Constants.InternalState_Modify:
                     ViewModel.FinishedVM.FinishState = FinishState.Modify;
                     break;
-                case "Repair":
+                case Constants.InternalState_Repair:
                     ViewModel.FinishedVM.FinishState = FinishState.Repair;
                     break;
-                case "Uninstall":
+                case Constants.InternalState_Uninstall:
                     ViewModel.FinishedVM.FinishState = FinishState.Uninstall;
                     break;
-                case "Cancel":
+                case Constants.InternalState_Cancel:
                     ViewModel.FinishedVM.FinishState = FinishState.Cancel;
                     break;
             }
@@ -190,18 +190,18 @@ namespace CamtasiaBA
                 switch (internalState)
                 {
                     //If it's the first time around, back we go to the Install panel
-                    case "Install":
+                    case Constants.InternalState_Install:
                         ViewModel.CurrentInstallState = InstallState.Install;
                         break;
                     //When uninstalling, back to the change panel
-                    case "Uninstall":
+                    case Constants.InternalState_Uninstall:
                         ViewModel.CurrentInstallState = InstallState.Change;
                         // With an uninstall command line the change panel is skipped and uninstall
                         // starts directly.
                         if (Bootstrapper.Command.Action == LaunchAction.Uninstall)
                         {
                             // Do uninstall.
-                            Bootstrapper.SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, "Uninstall");
+                            Bootstrapper.SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, Constants.InternalState_Uninstall);
                             ViewModel.CurrentInstallState = InstallState.Uninstall;
                         }
                         break;
@@ -230,7 +230,7 @@ namespace CamtasiaBA
                     // the engine from now on.
                     this.IsCancelling = true;
                     this.ViewModel.ProgressVM.ProgressState = ProgressState.Cancel;
-                    this.Bootstrapper.SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, "Cancel");
+                    this.Bootstrapper.SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, Constants.InternalState_Cancel);
                     cancelWindow.DialogResult = true;
                     cancelWindow.Close();
                     cancelWindow = null;

@@ -30,7 +30,7 @@ namespace CamtasiaBA.ViewModel
         {
             // The internal state is recorded before starting, so later screens can tell which
             // operation ran.
-            _bootstrapper.SetBootstrapperInternalState("Repair");
+            _bootstrapper.SetBootstrapperInternalState(Constants.InternalState_Repair);
             _bootstrapper.Repair();
         }
         public ICommand RepairCommand
@@ -40,7 +40,7 @@ namespace CamtasiaBA.ViewModel
 
         void NavigateModify()
         {
-            _bootstrapper.SetBootstrapperInternalState("Modify");
+            _bootstrapper.SetBootstrapperInternalState(Constants.InternalState_Modify);
             _installStateSwitcher.SetInstallState(InstallState.Modify);
         }
         public ICommand NavigateModifyCommand
@@ -50,7 +50,7 @@ namespace CamtasiaBA.ViewModel
 
         void NavigateRemove()
         {
-            _bootstrapper.SetBootstrapperInternalState("Uninstall");
+            _bootstrapper.SetBootstrapperInternalState(Constants.InternalState_Uninstall);
             // The state is already set to Uninstall here; if the product is running, navigation
             // stops but that state stays.
             if (_bootstrapper.CheckCamtasiaRunning())

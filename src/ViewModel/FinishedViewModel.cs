@@ -82,7 +82,7 @@ namespace CamtasiaBA.ViewModel
             // start option on; Modify and Repair never launch it.
             if (!_bootstrapper.RequiresRestart()
                 && _bootstrapper.GetStartCamtasia()
-                && string.Compare(_bootstrapper.GetBootstrapperInternalState(), "Install") == 0)
+                && string.Compare(_bootstrapper.GetBootstrapperInternalState(), Constants.InternalState_Install) == 0)
             {
                 launchCamtasia();
             }
