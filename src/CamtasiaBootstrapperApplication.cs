@@ -198,7 +198,7 @@ namespace CamtasiaBA
         /// </summary>
         private bool SetApplicationCulture()
         {
-            var installLanguage = _cultureDecider.DecideApplicationCulture(CommandLineLang, GetString("TSC_LANG"), _isQuietInstall);
+            var installLanguage = _cultureDecider.DecideApplicationCulture(CommandLineLang, GetString(Constants.TSC_LANG), _isQuietInstall);
             bool canProceedInstallation = installLanguage != null;
 
             if (installLanguage != null)
@@ -260,7 +260,7 @@ namespace CamtasiaBA
                         // A successful install of the .NET prerequisite, including one that needs
                         // a reboot, is recorded so that it is treated as already installed
                         // afterwards.
-                        this.SetString("FORCE_DOTNET_ALREADY_INSTALLED", NeverTranslateClass.NeverTranslate("1"));
+                        this.SetString(Constants.FORCE_DOTNET_ALREADY_INSTALLED, NeverTranslateClass.NeverTranslate("1"));
                     }
                     else
                     {
@@ -317,7 +317,7 @@ namespace CamtasiaBA
                 {
                     _window.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate ()
                     {
-                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Cancel);
+                        SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, Constants.InternalState_Cancel);
 
                         _window.CloseCancelWindow();
                         _window.ViewModel.CurrentInstallState = InstallState.Finished;
@@ -337,7 +337,7 @@ namespace CamtasiaBA
                             {
                                 _window.ViewModel.ErrorMessageVM.ErrorCode = Resources.ErrorMessageDialog_GenericErrorTextBlock;
                                 _window.ViewModel.ErrorMessageVM.ErrorMessage = String.Format(Resources.ErrorMessageDialog_GeneralError, "Camtasia 2020");
-                                _window.ViewModel.ErrorMessageVM.LogFile = this.Engine.StringVariables.Contains("WixBundleLog") ? this.Engine.StringVariables["WixBundleLog"] : String.Empty;
+                                _window.ViewModel.ErrorMessageVM.LogFile = this.Engine.StringVariables.Contains(Constants.WixBundleLog) ? this.Engine.StringVariables[Constants.WixBundleLog] : String.Empty;
                             }
                             else
                             {
@@ -406,7 +406,7 @@ namespace CamtasiaBA
                 if (_detectedCSFeatureInstalled && args.FeatureId == "Options_PPAddin" && args.State == FeatureState.Absent)
                 {
                     // If password protected then power point plugin does not get installed, so disable it manually for "modify" so it does not get reinstalled
-                    SetString("TSC_FEATURE_POWER_POINT_ADD_IN", NeverTranslateClass.NeverTranslate("0"));
+                    SetString(Constants.TSC_FEATURE_POWER_POINT_ADD_IN, NeverTranslateClass.NeverTranslate("0"));
                 }
             }
 
@@ -427,24 +427,24 @@ namespace CamtasiaBA
                 switch (this.Command.Action)
                 {
                     case LaunchAction.Modify:
-                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Modify);
+                        SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, Constants.InternalState_Modify);
                         break;
 
                     case LaunchAction.Repair:
-                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Repair);
+                        SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, Constants.InternalState_Repair);
                         break;
 
                     // Install and Uninstall both map to "Uninstall" here. OnDetectComplete then
                     // splits them again on Command.Action.
                     case LaunchAction.Uninstall:
                     case LaunchAction.Install:
-                        SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Uninstall);
+                        SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, Constants.InternalState_Uninstall);
                         break;
                 }
             }
             else
             {
-                SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", Constants.InternalState_Install);
+                SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, Constants.InternalState_Install);
             }
         }
 
@@ -677,10 +677,10 @@ namespace CamtasiaBA
             {
                 // On install or modify every product feature is forced to local, except the add-in
                 // when TSC_FEATURE_POWER_POINT_ADD_IN is "0".
-                if (string.Compare(GetString("TSC_BOOTSTRAPPER_INTERNAL_STATE"), Constants.InternalState_Install) == 0 || string.Compare(GetString("TSC_BOOTSTRAPPER_INTERNAL_STATE"), Constants.InternalState_Modify) == 0)
+                if (string.Compare(GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE), Constants.InternalState_Install) == 0 || string.Compare(GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE), Constants.InternalState_Modify) == 0)
                 {
                     args.State = FeatureState.Local;
-                    if (args.FeatureId == "Options_PPAddin" && string.Compare(GetString("TSC_FEATURE_POWER_POINT_ADD_IN"), NeverTranslateClass.NeverTranslate("0")) == 0)
+                    if (args.FeatureId == "Options_PPAddin" && string.Compare(GetString(Constants.TSC_FEATURE_POWER_POINT_ADD_IN), NeverTranslateClass.NeverTranslate("0")) == 0)
                     {
                         args.State = FeatureState.Absent;
                     }
@@ -876,7 +876,7 @@ namespace CamtasiaBA
         
         public String DesiredProgramFilesPath()
         {
-            return GetString("ProgramFiles6432Folder");
+            return GetString(Constants.ProgramFiles6432Folder);
         }
 
         public void GetInstallationSize(ref Int64 lInstallSize)
@@ -887,79 +887,79 @@ namespace CamtasiaBA
         public bool IsPowerPointFeatureEnabled()
         {
             // A missing variable counts as enabled, since only "0" disables the add-in.
-            return (string.Compare(GetString("TSC_FEATURE_POWER_POINT_ADD_IN"), NeverTranslateClass.NeverTranslate("0")) != 0);
+            return (string.Compare(GetString(Constants.TSC_FEATURE_POWER_POINT_ADD_IN), NeverTranslateClass.NeverTranslate("0")) != 0);
         }
 
         public void SetPowerPointFeatureEnabled(bool enabled)
         {
-            SetString("TSC_FEATURE_POWER_POINT_ADD_IN", enabled ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
+            SetString(Constants.TSC_FEATURE_POWER_POINT_ADD_IN, enabled ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
         }
 
         public void SetInstallLanguage(CultureInfo language)
         {
-            SetString("TSC_LANG", language.ThreeLetterWindowsLanguageName);
+            SetString(Constants.TSC_LANG, language.ThreeLetterWindowsLanguageName);
         }
 
         public String GetInstallDir()
         {
-            return this.Engine.FormatString(this.GetString("INSTALLDIR"));
+            return this.Engine.FormatString(this.GetString(Constants.INSTALLDIR));
         }
 
         public void SetInstallDir(String installLocation)
         {
-            this.SetString("INSTALLDIR", installLocation);
+            this.SetString(Constants.INSTALLDIR, installLocation);
         }
 
         public bool GetCreateDesktopShortcut()
         {
-            return (GetString("TSC_DESKTOP_LINK") == NeverTranslateClass.NeverTranslate("1"));
+            return (GetString(Constants.TSC_DESKTOP_LINK) == NeverTranslateClass.NeverTranslate("1"));
         }
 
         public void SetCreateDesktopShortcut(bool createDesktopShortcut)
         {
-            SetString("TSC_DESKTOP_LINK", createDesktopShortcut ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
+            SetString(Constants.TSC_DESKTOP_LINK, createDesktopShortcut ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
         }
 
         public bool GetStartCamtasia()
         {
-            return (GetString("TSC_START_NOW") == NeverTranslateClass.NeverTranslate("1"));
+            return (GetString(Constants.TSC_START_NOW) == NeverTranslateClass.NeverTranslate("1"));
         }
 
         public void SetStartCamtasia(bool startCamtasia)
         {
-            SetString("TSC_START_NOW", startCamtasia ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
+            SetString(Constants.TSC_START_NOW, startCamtasia ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
         }
 
         public bool GetInstallLibrary()
         {
-            return (GetString("TSC_INST_MEDIA_LIBRARY") == NeverTranslateClass.NeverTranslate("1"));
+            return (GetString(Constants.TSC_INST_MEDIA_LIBRARY) == NeverTranslateClass.NeverTranslate("1"));
         }
 
         public void SetInstallLibrary(bool installLibrary)
         {
-            SetString("TSC_INST_MEDIA_LIBRARY", installLibrary ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
+            SetString(Constants.TSC_INST_MEDIA_LIBRARY, installLibrary ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
         }
 
         public bool GetKeepUserData()
         {
             // A missing variable counts as keeping user data, since only an explicit "0" turns it
             // off.
-            return (GetString("TSC_KEEP_USER_DATA") != NeverTranslateClass.NeverTranslate("0"));
+            return (GetString(Constants.TSC_KEEP_USER_DATA) != NeverTranslateClass.NeverTranslate("0"));
         }
 
         public void SetKeepUserData(bool keepUserData)
         {
-            SetString("TSC_KEEP_USER_DATA", keepUserData ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
+            SetString(Constants.TSC_KEEP_USER_DATA, keepUserData ? NeverTranslateClass.NeverTranslate("1") : NeverTranslateClass.NeverTranslate("0"));
         }
 
         public void SetBootstrapperInternalState(string state)
         {
-            SetString("TSC_BOOTSTRAPPER_INTERNAL_STATE", state);
+            SetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE, state);
         }
 
         public string GetBootstrapperInternalState()
         {
-            return GetString("TSC_BOOTSTRAPPER_INTERNAL_STATE");
+            return GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE);
         }
 
         public bool RequiresRestart()
@@ -1007,7 +1007,7 @@ namespace CamtasiaBA
 
         private bool VerifyExistingVersion()
         {
-            string wixBundleVersion = this.Engine.StringVariables.Contains("WixBundleVersion") ? this.Engine.StringVariables["WixBundleVersion"] : string.Empty;
+            string wixBundleVersion = this.Engine.StringVariables.Contains(Constants.WixBundleVersion) ? this.Engine.StringVariables[Constants.WixBundleVersion] : string.Empty;
             // A missing bundle version skips this check. A version string that will not parse
             // throws from here.
             Version wixBundleVersionObject = (string.IsNullOrEmpty(wixBundleVersion) ? null : new Version(UpgradeUtil.NormalizeVersion(wixBundleVersion)));
@@ -1036,7 +1036,7 @@ namespace CamtasiaBA
                     {
                         this.Engine.Log(LogLevel.Verbose,
                                 NeverTranslateClass.NeverTranslate(String.Format("#@# Incompatible existing version detected: {0}: {1}, Detected Version: {2} #@#",
-                            "WixBundleVersion",
+                            Constants.WixBundleVersion,
                                     wixBundleVersion,
                                     detectedVersion)));
 
@@ -1151,14 +1151,14 @@ namespace CamtasiaBA
             // cmdArgs is a lazy query, so this enumerates it again and logs every argument a
             // second time. The key match is exact and case sensitive, and the result is null when
             // TSC_LANG is absent.
-            CommandLineLang = cmdArgs.FirstOrDefault(a => a.Key.Equals("TSC_LANG")).Value;
+            CommandLineLang = cmdArgs.FirstOrDefault(a => a.Key.Equals(Constants.TSC_LANG)).Value;
         }
 
         private void PropagateCommandLineFeatureSwitchesToFeatureProperties()
         {
             // The add-in is enabled only when TSC_INST_PP_ADDIN is exactly "1". Any other value or
             // no value disables it.
-            SetPowerPointFeatureEnabled(GetString("TSC_INST_PP_ADDIN") == NeverTranslateClass.NeverTranslate("1"));
+            SetPowerPointFeatureEnabled(GetString(Constants.TSC_INST_PP_ADDIN) == NeverTranslateClass.NeverTranslate("1"));
         }
 
         private void InitializeUIBasedOnProperties()
