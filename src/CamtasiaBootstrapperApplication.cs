@@ -231,13 +231,13 @@ namespace CamtasiaBA
                 _window.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate()
                 {
                     // If the dotnet is being installed, update the progress bar's message accordingly
-                    if (args.PackageId.Equals("NetFx472Redist", StringComparison.Ordinal))
+                    if (args.PackageId.Equals(Constants.DotNetPackageId, StringComparison.Ordinal))
                     {
                         _window.ViewModel.ProgressVM.ProgressState = ProgressState.InstallDotNet;
                         _window.ViewModel.ProgressVM.StartFakeProgressTimerIfNecessary();
                     }
 
-                    if (args.PackageId.Equals("CamtasiaStudioInstallerx64", StringComparison.Ordinal))
+                    if (args.PackageId.Equals(Constants.CamtasiaInstaller64PackageId, StringComparison.Ordinal))
                     {
                         _window.ViewModel.ProgressVM.ProgressState = ProgressState.InstallCamtasia;
                     }
@@ -250,7 +250,7 @@ namespace CamtasiaBA
             String state = GetBootstrapperInternalState();
             if (state.Equals(Constants.InternalState_Install, StringComparison.Ordinal) || state.Equals(Constants.InternalState_Modify, StringComparison.Ordinal) || state.Equals(Constants.InternalState_Repair, StringComparison.Ordinal))
             {
-                if (args.PackageId.Equals("NetFx472Redist", StringComparison.Ordinal))
+                if (args.PackageId.Equals(Constants.DotNetPackageId, StringComparison.Ordinal))
                 {
                     // Keeps the low 16 bits of the status. For example, 0x80070BC2 becomes 0x0BC2,
                     // which is 3010, a successful run that needs a reboot.
@@ -271,7 +271,7 @@ namespace CamtasiaBA
                             if (!_window.HasError)
                             {
                                 _window.ViewModel.ErrorMessageVM.ErrorCode = String.Format(Resources.ErrorMessageDialog_ErrorTextBlock, exitCode);
-                                _window.ViewModel.ErrorMessageVM.ErrorMessage = String.Format(Resources.ErrorMessageDialog_DotNetInstallFailed, GetDotNetDisplayName(), CamtasiaRedirects.RedirectHelper.FormRedirectUri("netinstallfailure"));
+                                _window.ViewModel.ErrorMessageVM.ErrorMessage = String.Format(Resources.ErrorMessageDialog_DotNetInstallFailed, GetDotNetDisplayName(), CamtasiaRedirects.RedirectHelper.FormRedirectUri(CamtasiaRedirects.CamtasiaURLTargets.TSC_URL_TARGET_CAMSTUDIO_NET_INSTALL_FAILURE));
 
                                 _window.HasError = true;
                                 _window.ViewModel.CurrentInstallState = InstallState.ErrorMessage;
@@ -376,7 +376,7 @@ namespace CamtasiaBA
 
         protected override void OnDetectRelatedMsiPackage(DetectRelatedMsiPackageEventArgs args)
         {
-            if (!args.PackageId.StartsWith("CamtasiaStudioInstallerx64", StringComparison.Ordinal))
+            if (!args.PackageId.StartsWith(Constants.CamtasiaInstaller64PackageId, StringComparison.Ordinal))
             {
                 return;
             }
@@ -393,17 +393,17 @@ namespace CamtasiaBA
 
         protected override void OnDetectMsiFeature(DetectMsiFeatureEventArgs args)
         {
-            if (args.PackageId.StartsWith("CamtasiaStudioInstallerx64", StringComparison.Ordinal))
+            if (args.PackageId.StartsWith(Constants.CamtasiaInstaller64PackageId, StringComparison.Ordinal))
             {
                 // The product counts as installed only when the RegInfo.ini feature is local, and
                 // the add-in check below depends on that. Feature events therefore have to arrive
                 // with RegInfo.ini before Options_PPAddin for that check to take effect.
-                if (args.FeatureId == "RegInfo.ini" && args.State == FeatureState.Local)
+                if (args.FeatureId == Constants.CamtasiaAlwaysPresentFeature && args.State == FeatureState.Local)
                 {
                     _detectedCSFeatureInstalled = true;
                 }
 
-                if (_detectedCSFeatureInstalled && args.FeatureId == "Options_PPAddin" && args.State == FeatureState.Absent)
+                if (_detectedCSFeatureInstalled && args.FeatureId == Constants.Camtasia_Power_Point_Add_In && args.State == FeatureState.Absent)
                 {
                     // If password protected then power point plugin does not get installed, so disable it manually for "modify" so it does not get reinstalled
                     SetString(Constants.TSC_FEATURE_POWER_POINT_ADD_IN, NeverTranslateClass.NeverTranslate("0"));
@@ -415,7 +415,7 @@ namespace CamtasiaBA
 
         protected override void OnDetectPackageComplete(DetectPackageCompleteEventArgs args)
         {
-            if (!args.PackageId.StartsWith("CamtasiaStudioInstallerx64", StringComparison.Ordinal))
+            if (!args.PackageId.StartsWith(Constants.CamtasiaInstaller64PackageId, StringComparison.Ordinal))
             {
                 return;
             }
@@ -624,7 +624,7 @@ namespace CamtasiaBA
         {
             // Quiet runs and the .NET package never show the files in use dialog, and they go on
             // with Ok.
-            if (_isQuietInstall || args.PackageId.Equals("NetFx472Redist", StringComparison.Ordinal))
+            if (_isQuietInstall || args.PackageId.Equals(Constants.DotNetPackageId, StringComparison.Ordinal))
             {
                 args.Result = Result.Ok;
                 return;
@@ -649,7 +649,7 @@ namespace CamtasiaBA
         protected override void OnPlanPackageBegin(PlanPackageBeginEventArgs args)
         {
             // A repair of the .NET prerequisite is never planned; the package is left alone.
-            if ((args.State == RequestState.Repair) && (args.PackageId.Equals("NetFx472Redist", StringComparison.Ordinal)))
+            if ((args.State == RequestState.Repair) && (args.PackageId.Equals(Constants.DotNetPackageId, StringComparison.Ordinal)))
             {
                 args.State = RequestState.None;
             }
@@ -673,14 +673,14 @@ namespace CamtasiaBA
 
         protected override void OnPlanMsiFeature(PlanMsiFeatureEventArgs args)
         {
-            if (args.PackageId.StartsWith("CamtasiaStudioInstallerx64", StringComparison.Ordinal))
+            if (args.PackageId.StartsWith(Constants.CamtasiaInstaller64PackageId, StringComparison.Ordinal))
             {
                 // On install or modify every product feature is forced to local, except the add-in
                 // when TSC_FEATURE_POWER_POINT_ADD_IN is "0".
                 if (string.Compare(GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE), Constants.InternalState_Install) == 0 || string.Compare(GetString(Constants.TSC_BOOTSTRAPPER_INTERNAL_STATE), Constants.InternalState_Modify) == 0)
                 {
                     args.State = FeatureState.Local;
-                    if (args.FeatureId == "Options_PPAddin" && string.Compare(GetString(Constants.TSC_FEATURE_POWER_POINT_ADD_IN), NeverTranslateClass.NeverTranslate("0")) == 0)
+                    if (args.FeatureId == Constants.Camtasia_Power_Point_Add_In && string.Compare(GetString(Constants.TSC_FEATURE_POWER_POINT_ADD_IN), NeverTranslateClass.NeverTranslate("0")) == 0)
                     {
                         args.State = FeatureState.Absent;
                     }
@@ -698,7 +698,7 @@ namespace CamtasiaBA
 
         protected override void OnResolveSource(ResolveSourceEventArgs args)
         {
-            if (!String.IsNullOrEmpty(args.PayloadId) && args.PayloadId.StartsWith("NetFx472Redist", StringComparison.Ordinal))
+            if (!String.IsNullOrEmpty(args.PayloadId) && args.PayloadId.StartsWith(Constants.DotNetPackageId, StringComparison.Ordinal))
             {
                 // The .NET payload is always downloaded rather than looked for locally. The cancel
                 // check that follows can still replace this result.
@@ -714,7 +714,7 @@ namespace CamtasiaBA
             {
                 _window.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate ()
                 {
-                    if (args.PackageOrContainerId.Equals("NetFx472Redist", StringComparison.Ordinal) && (args.Operation == CacheOperation.Download))
+                    if (args.PackageOrContainerId.Equals(Constants.DotNetPackageId, StringComparison.Ordinal) && (args.Operation == CacheOperation.Download))
                     {
                         _window.ViewModel.ProgressVM.ProgressState = ProgressState.DownloadDotNet;
                         _window.ViewModel.ProgressVM.StartFakeProgressTimerIfNecessary();
@@ -734,7 +734,7 @@ namespace CamtasiaBA
         {
             // Download failures of the .NET package are shown, except when the user cancelled with
             // code 1602.
-            if (args.Status != 0 && HRESULT_CODE(args.Status) != (int)ErrorCode.ERROR_INSTALL_USEREXIT && args.PackageOrContainerId.Equals("NetFx472Redist", StringComparison.Ordinal))
+            if (args.Status != 0 && HRESULT_CODE(args.Status) != (int)ErrorCode.ERROR_INSTALL_USEREXIT && args.PackageOrContainerId.Equals(Constants.DotNetPackageId, StringComparison.Ordinal))
             {
                 _window.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate ()
                 {

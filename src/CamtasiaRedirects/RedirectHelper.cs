@@ -21,7 +21,7 @@ namespace CamtasiaRedirects
             // The target is inserted as given, without URL escaping, so callers must pass a
             // query-safe value.
             var url = NeverTranslateClass.NeverTranslate(
-                $"https://www.redirects.example/redirect.asp?target={target}&product=camtasiastudio&ver=20.0.12&lang={lang}&os=win"
+                $"https://www.redirects.example/redirect.asp?target={target}&product={CamtasiaURLTargets.TSC_URL_PRODUCT_CAMTASIA_STUDIO}&ver=20.0.12&lang={lang}&os=win"
             );
             return url;
         }

@@ -101,7 +101,7 @@ namespace CamtasiaBA.ViewModel
             try
             {
                 // Launch failures of any kind are ignored so the installer still exits.
-                _processLauncher.Launch(Path.Combine(_bootstrapper.GetInstallDir(), "CamtasiaStudio.exe"));
+                _processLauncher.Launch(Path.Combine(_bootstrapper.GetInstallDir(), Constants.CamtasiaEXEName));
             }
             catch
             { }
