@@ -61,9 +61,7 @@ namespace CamtasiaBA
         private void InitializeDependencies()
         {
             _cultureModifier = new ApplicationCultureModifier();
-            var languageSelector = new Helpers.LanguageSelector(_cultureModifier)
-            {
-            };
+            var languageSelector = new Helpers.LanguageSelector(_cultureModifier);
             _cultureDecider = new ApplicationCultureDecider(new EditionConstantsWrapper(),
                                                             new SupportedLanguageProvider(),
                                                             new MachineCultureRetriever(),
@@ -477,9 +475,8 @@ namespace CamtasiaBA
             var downgradeReadyToInstall = VerifyDowngrade();
             if (!downgradeReadyToInstall) return;
 
-            // The name reads inverted: the value is true when nothing is blocking.
-            var blockingProcessesAreActive = VerifyBlockingApplications();
-            if (!blockingProcessesAreActive) return;
+            var noBlockingApplications = VerifyBlockingApplications();
+            if (!noBlockingApplications) return;
 
             // No reason to block the detection thread while waiting for the user to express the desired state.
             if (string.CompareOrdinal(GetBootstrapperInternalState(), Constants.InternalState_Install) == 0)
